@@ -1,0 +1,93 @@
+using System.Text.Json;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Random = System.Random;
+using File = System.IO.File;
+
+
+
+/// <summary>
+/// Loads the world selected in the menu and saves the current blocks back to the same file.
+/// </summary>
+public class WorldGen : MonoBehaviour
+{
+    
+
+    public string worldName;
+    
+    private Random rand = new Random();
+
+    [SerializeField]
+    public GameObject[] blockIds = new GameObject[0];
+    private string worldFile;
+
+    public void Start()
+    {
+        worldFile = "Assets/Resources/" + PlayerPrefs.GetString("selectedWorld") + ".json";
+        print("Файл найден. Запускаю мир");
+        string jsonString = File.ReadAllText(worldFile);
+
+        using var json = JsonDocument.Parse(jsonString);
+
+        foreach (JsonElement element in json.RootElement.GetProperty("blocks").EnumerateArray())
+        {
+            // Each entry has the form "x;y;BlockType".
+            string posX = element.ToString().Split(';')[0];
+
+            string posY = element.ToString().Split(';')[1];
+            print(posX);
+            float x;
+            float y;
+            // A comma means a decimal fraction in a comma-decimal culture; float.Parse uses the
+            // current culture, so files written under another culture will not parse.
+            if(posX.IndexOf(',') != -1)
+            {
+                x = float.Parse(posX);
+            }
+            else
+            {
+                x = int.Parse(posX);
+            }
+            if (posY.IndexOf(',') != -1)
+            {
+                y = float.Parse(posY);
+            }
+            else
+            {
+                y = int.Parse(posY);
+            }
+
+           
+
+
+            string block = element.ToString().Split(';')[2];
+
+            // The enum value is used as the blockIds index, so the prefab order must follow
+            // BlockType.
+            ushort id = (ushort)(BlockType)System.Enum.Parse(typeof(BlockType), block);
+            
+            GameObject _block = Instantiate(blockIds[id], new Vector2(x, y), Quaternion.identity);
+            print(id);
+        }
+    }
+
+    public void Save()
+    {
+        // Only objects tagged Block are saved, and each one needs a BlockController.
+        GameObject[] blocks = GameObject.FindGameObjectsWithTag("Block");
+        World world = new World();
+
+        foreach (GameObject b in blocks)
+        {
+            BlockController blockController = b.GetComponent<BlockController>();
+
+            world.AddBlock($"{b.transform.position.x};{b.transform.position.y};{blockController.blockType}");
+        }
+
+        string json = JsonSerializer.Serialize(world, new JsonSerializerOptions { IncludeFields = true });
+        // Deleting before writing means that if the write fails, the world file is lost.
+        File.Delete(worldFile);
+        File.WriteAllText(worldFile, json);
+
+    }
+}
