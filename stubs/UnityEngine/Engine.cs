@@ -1,0 +1,201 @@
+// Stand-in for the Unity engine: the scene, the frame loop, input and saved preferences. The host
+// builds each scene's objects and calls Engine.Frame, as the engine's player loop would. Written
+// from the game's calls; it is not the engine.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine.SceneManagement;
+
+namespace UnityEngine
+{
+    public static class Engine
+    {
+        public static readonly List<GameObject> scene = new List<GameObject>();
+        /// <summary>The host's builder of a scene's objects, called with the scene's build index.</summary>
+        public static Action<int> buildScene;
+        internal static readonly List<Object> toDestroy = new List<Object>();
+        static readonly HashSet<MonoBehaviour> started = new HashSet<MonoBehaviour>();
+
+        /// <summary>The old scene's objects go, and the host builds the new one.</summary>
+        public static void LoadScene(int buildIndex)
+        {
+            scene.ForEach(obj => obj.destroyed = true);
+            scene.Clear();
+            started.Clear();
+            Physics2D.contacts.Clear();
+            SceneManager.activeScene = buildIndex;
+            buildScene(buildIndex);
+        }
+
+        /// <summary>
+        /// One frame: Start, FixedUpdate, the physics step, OnMouseDown, Update, then the deferred
+        /// Destroys and a scene load. Objects made during the frame take part from the next one.
+        /// </summary>
+        public static void Frame()
+        {
+            List<MonoBehaviour> behaviours = scene.Where(obj => obj.activeSelf)
+                .SelectMany(obj => obj.components.OfType<MonoBehaviour>()).ToList();
+            foreach (MonoBehaviour behaviour in behaviours.Where(started.Add).ToList())
+            {
+                Call(behaviour, "Start");
+            }
+            behaviours.ForEach(behaviour => Call(behaviour, "FixedUpdate"));
+            Physics2D.Step();
+            if (Input.GetMouseButtonDown(0))
+            {
+                Collider2D clicked = Physics2D.OverlapCircleAll(Input.mousePosition, 0).FirstOrDefault();
+                if (clicked != null)
+                {
+                    Send(clicked.gameObject, "OnMouseDown");
+                }
+            }
+            behaviours.ForEach(behaviour => Call(behaviour, "Update"));
+
+            foreach (Object obj in toDestroy)
+            {
+                obj.destroyed = true;
+                if (obj is GameObject gameObject)
+                {
+                    scene.Remove(gameObject);
+                }
+            }
+            toDestroy.Clear();
+            Input.Clear();
+            if (SceneManager.sceneToLoad is int buildIndex)
+            {
+                SceneManager.sceneToLoad = null;
+                LoadScene(buildIndex);
+            }
+        }
+
+        internal static void Send(GameObject obj, string message, object argument = null)
+        {
+            foreach (MonoBehaviour behaviour in obj.components.OfType<MonoBehaviour>().ToList())
+            {
+                Call(behaviour, message, argument);
+            }
+        }
+
+        /// <summary>Calls a message by name, private ones too; what it throws goes to the console.</summary>
+        static void Call(MonoBehaviour behaviour, string message, object argument = null)
+        {
+            MethodInfo method = behaviour.GetType().GetMethod(message,
+                BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            if (method == null || !behaviour.gameObject.activeSelf)
+            {
+                return;
+            }
+            try
+            {
+                method.Invoke(behaviour, method.GetParameters().Length == 0 ? null : new[] { argument });
+            }
+            catch (TargetInvocationException e)
+            {
+                MonoBehaviour.print(e.InnerException);
+            }
+        }
+    }
+
+    public enum KeyCode
+    {
+        Space,
+        T,
+    }
+
+    /// <summary>What the host sets lasts one frame.</summary>
+    public static class Input
+    {
+        static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
+        static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
+        static readonly HashSet<int> buttons = new HashSet<int>();
+        /// <summary>The host's mouse point, already in world units.</summary>
+        public static Vector3 mousePosition;
+
+        public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out float value) ? value : 0;
+        public static bool GetKey(KeyCode key) => keys.Contains(key);
+        public static bool GetKeyDown(KeyCode key) => keys.Contains(key);
+        public static bool GetMouseButtonDown(int button) => buttons.Contains(button);
+
+        public static void SetAxis(string axisName, float value) => axes[axisName] = value;
+        public static void PressKey(KeyCode key) => keys.Add(key);
+        public static void PressMouseButton(int button) => buttons.Add(button);
+
+        internal static void Clear()
+        {
+            axes.Clear();
+            keys.Clear();
+            buttons.Clear();
+        }
+    }
+
+    /// <summary>Kept for the run only.</summary>
+    public static class PlayerPrefs
+    {
+        static readonly Dictionary<string, string> values = new Dictionary<string, string>();
+
+        public static void SetString(string key, string value) => values[key] = value;
+        public static string GetString(string key) => values.TryGetValue(key, out string value) ? value : "";
+    }
+
+    public class Camera : Component
+    {
+        public static Camera main => GameObject.FindGameObjectWithTag("MainCamera")?.GetComponent<Camera>();
+
+        public Vector3 ScreenToWorldPoint(Vector3 position) => position;
+    }
+
+    /// <summary>Keeps the parameters that the scripts set; nothing is drawn.</summary>
+    public class Animator : Component
+    {
+        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+
+        public void SetTrigger(string name)
+        {
+        }
+
+        public void SetBool(string name, bool value) => bools[name] = value;
+        public bool GetBool(string name) => bools.TryGetValue(name, out bool value) && value;
+    }
+
+    public class Sprite : Object
+    {
+    }
+
+    public class SpriteRenderer : Component
+    {
+        public Sprite sprite;
+    }
+}
+
+namespace UnityEngine.UI
+{
+    public class Image : Component
+    {
+        public Sprite sprite;
+    }
+
+    public class Text : Component
+    {
+        public string text;
+    }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    public struct Scene
+    {
+        public int buildIndex { get; internal set; }
+    }
+
+    public static class SceneManager
+    {
+        internal static int activeScene;
+        internal static int? sceneToLoad;
+
+        /// <summary>The scene loads at the end of the frame.</summary>
+        public static void LoadScene(int sceneBuildIndex) => sceneToLoad = sceneBuildIndex;
+
+        public static Scene GetActiveScene() => new Scene { buildIndex = activeScene };
+    }
+}
