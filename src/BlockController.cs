@@ -35,7 +35,8 @@ public class BlockController : MonoBehaviour
         if (clicksLeft == 1)
         {
             Destroy(gameObject);
-            // Destroy is deferred, so the saved world still includes this block.
+            // Destroy is deferred, so the block is hidden first to keep it out of the saved world.
+            gameObject.SetActive(false);
             worldGen.Save();
         } 
         else if (clicksLeft != -1) 

@@ -45,9 +45,9 @@ public class MainMenu : MonoBehaviour
         if (format != "meta")
         {
             string filename = shortenFullPath[0];
-            // The folder prefix is stripped only when it uses a backslash separator, as
-            // Directory.GetFiles returns it on Windows.
-            filename = filename.Replace("Assets/Resources\\", "");
+            // The folder prefix is stripped with the separator that Directory.GetFiles uses on
+            // this system.
+            filename = Path.GetFileName(filename);
 
             // WorldGen reads this key when the game scene starts in order to choose its file.
             PlayerPrefs.SetString("selectedWorld", filename);
@@ -87,15 +87,20 @@ public class MainMenu : MonoBehaviour
 
     public void PrevWorld()
     {
-        // This condition is never true for a non-negative index, so the else branch always jumps
-        // to the last file.
-        if (selectedWorld - 1 > files.Length)
+        // Wraps to the last file before the first; a .meta file is stepped over backwards, since
+        // SetupWorldButton would step forward again.
+        if (selectedWorld - 1 >= 0)
         {
-            selectedWorld += 1;
+            selectedWorld -= 1;
         }
         else
         {
             selectedWorld = files.Length - 1;
+        }
+        if (files[selectedWorld].EndsWith(".meta"))
+        {
+            PrevWorld();
+            return;
         }
 
         SetupWorldButton();

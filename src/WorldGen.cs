@@ -38,15 +38,15 @@ public class WorldGen : MonoBehaviour
             print(posX);
             float x;
             float y;
-            // A comma means a decimal fraction in a comma-decimal culture; float.Parse uses the
-            // current culture, so files written under another culture will not parse.
+            // float.Parse uses the current culture's decimal mark, the one NewWorld and Save write
+            // with, so a file loads in the culture that it was written in.
             if(posX.IndexOf(',') != -1)
             {
                 x = float.Parse(posX);
             }
             else
             {
-                x = int.Parse(posX);
+                x = float.Parse(posX);
             }
             if (posY.IndexOf(',') != -1)
             {
@@ -54,7 +54,7 @@ public class WorldGen : MonoBehaviour
             }
             else
             {
-                y = int.Parse(posY);
+                y = float.Parse(posY);
             }
 
            

@@ -1,6 +1,6 @@
-// Stand-in for the Unity engine: the scene, the frame loop, input and saved preferences. The host
-// builds each scene's objects and calls Engine.Frame, as the engine's player loop would. Written
-// from the game's calls; it is not the engine.
+// Stand-in for the Unity engine: the scene, the frame loop, input, preferences and what draws. The
+// host builds each scene's objects and calls Engine.Frame. Written from the game's calls; it is not
+// the engine.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,12 +12,11 @@ namespace UnityEngine
     public static class Engine
     {
         public static readonly List<GameObject> scene = new List<GameObject>();
-        /// <summary>The host's builder of a scene's objects, called with the scene's build index.</summary>
+        // The host's builder of a scene's objects, by build index.
         public static Action<int> buildScene;
         internal static readonly List<Object> toDestroy = new List<Object>();
         static readonly HashSet<MonoBehaviour> started = new HashSet<MonoBehaviour>();
 
-        /// <summary>The old scene's objects go, and the host builds the new one.</summary>
         public static void LoadScene(int buildIndex)
         {
             scene.ForEach(obj => obj.destroyed = true);
@@ -28,10 +27,7 @@ namespace UnityEngine
             buildScene(buildIndex);
         }
 
-        /// <summary>
-        /// One frame: Start, FixedUpdate, the physics step, OnMouseDown, Update, then the deferred
-        /// Destroys and a scene load. Objects made during the frame take part from the next one.
-        /// </summary>
+        // Objects made during a frame take part from the next one.
         public static void Frame()
         {
             List<MonoBehaviour> behaviours = scene.Where(obj => obj.activeSelf)
@@ -77,7 +73,6 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Calls a message by name, private ones too; what it throws goes to the console.</summary>
         static void Call(MonoBehaviour behaviour, string message, object argument = null)
         {
             MethodInfo method = behaviour.GetType().GetMethod(message,
@@ -103,13 +98,13 @@ namespace UnityEngine
         T,
     }
 
-    /// <summary>What the host sets lasts one frame.</summary>
+    // What the host sets lasts one frame.
     public static class Input
     {
         static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
         static readonly HashSet<int> buttons = new HashSet<int>();
-        /// <summary>The host's mouse point, already in world units.</summary>
+        // In world units.
         public static Vector3 mousePosition;
 
         public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out float value) ? value : 0;
@@ -129,7 +124,6 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Kept for the run only.</summary>
     public static class PlayerPrefs
     {
         static readonly Dictionary<string, string> values = new Dictionary<string, string>();
@@ -145,7 +139,6 @@ namespace UnityEngine
         public Vector3 ScreenToWorldPoint(Vector3 position) => position;
     }
 
-    /// <summary>Keeps the parameters that the scripts set; nothing is drawn.</summary>
     public class Animator : Component
     {
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
@@ -193,7 +186,6 @@ namespace UnityEngine.SceneManagement
         internal static int activeScene;
         internal static int? sceneToLoad;
 
-        /// <summary>The scene loads at the end of the frame.</summary>
         public static void LoadScene(int sceneBuildIndex) => sceneToLoad = sceneBuildIndex;
 
         public static Scene GetActiveScene() => new Scene { buildIndex = activeScene };

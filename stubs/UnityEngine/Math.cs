@@ -43,7 +43,6 @@ namespace UnityEngine
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
 
-        /// <summary>Moves current toward target by at most maxDistanceDelta, without passing it.</summary>
         public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
         {
             Vector3 way = target - current;
@@ -70,7 +69,7 @@ namespace UnityEngine
 
     public static class Time
     {
-        /// <summary>One fixed step runs each frame, so a frame lasts one step.</summary>
+        // One fixed step runs each frame.
         public static float deltaTime => 0.02f;
     }
 }

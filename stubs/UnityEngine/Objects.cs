@@ -6,24 +6,18 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    [AttributeUsage(AttributeTargets.Field)]
     public class SerializeField : Attribute
     {
     }
 
-    [AttributeUsage(AttributeTargets.Field)]
     public class HideInInspector : Attribute
     {
     }
 
-    [AttributeUsage(AttributeTargets.Field)]
     public class HeaderAttribute : Attribute
     {
-        public readonly string header;
-
         public HeaderAttribute(string header)
         {
-            this.header = header;
         }
     }
 
@@ -41,7 +35,6 @@ namespace UnityEngine
             return copy;
         }
 
-        /// <summary>An active copy in the scene, with copies of the original's components.</summary>
         public static GameObject Instantiate(GameObject original, Transform parent)
         {
             var copy = new GameObject(original.name) { tag = original.tag, layer = original.layer };
@@ -57,7 +50,6 @@ namespace UnityEngine
             return copy;
         }
 
-        /// <summary>Takes effect at the end of the frame.</summary>
         public static void Destroy(Object obj)
         {
             Engine.toDestroy.Add(obj);
@@ -70,7 +62,6 @@ namespace UnityEngine
         public int layer;
         internal readonly List<Component> components = new List<Component>();
 
-        /// <summary>A new object goes into the scene; the host takes prefabs out of it.</summary>
         public GameObject(string name = "GameObject")
         {
             this.name = name;
@@ -110,7 +101,6 @@ namespace UnityEngine
         public T GetComponent<T>() => gameObject.GetComponent<T>();
     }
 
-    /// <summary>A child's position follows its parent's; rotation and scale do not move it.</summary>
     public class Transform : Component
     {
         public Transform parent;
@@ -126,7 +116,7 @@ namespace UnityEngine
 
     public class MonoBehaviour : Component
     {
-        /// <summary>The engine's console: standard error, so that the host's screen lines stay apart.</summary>
+        // The engine's console is standard error, apart from the host's screen lines.
         public static void print(object message)
         {
             Console.Error.WriteLine(message);

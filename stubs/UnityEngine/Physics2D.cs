@@ -1,7 +1,5 @@
-// Stand-in for the Unity engine: a plain 2D physics step with box colliders. Gravity, velocity and
-// forces move bodies, a body stops against the colliders it moves into, and OnCollisionEnter2D
-// tells both objects when a body begins to touch another collider. Written from the game's calls;
-// it is not the engine.
+// Stand-in for the Unity engine: a plain 2D physics step with box colliders. Written from the game's
+// calls; it is not the engine.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,7 +13,7 @@ namespace UnityEngine
         public static implicit operator int(LayerMask mask) => mask.value;
     }
 
-    /// <summary>A box of the given size, centred on its transform's position.</summary>
+    // A box of the given size, centred on its transform's position.
     public class Collider2D : Component
     {
         public Vector2 size = new Vector2(1, 1);
@@ -28,7 +26,6 @@ namespace UnityEngine
             return Mathf.Sqrt(dx * dx + dy * dy);
         }
 
-        /// <summary>Whether a box of this size at center overlaps other, widened by margin.</summary>
         internal bool Overlaps(Collider2D other, Vector2 center, Vector2 boxSize, float margin)
         {
             Vector3 at = other.transform.position;
@@ -70,10 +67,11 @@ namespace UnityEngine
         public static Collider2D[] OverlapCircleAll(Vector2 point, float radius) =>
             Colliders().Where(c => c.Distance(point) <= radius).ToArray();
 
-        /// <summary>A collider on one of the mask's layers that the circle touches, or null.</summary>
         public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask) =>
             OverlapCircleAll(point, radius).FirstOrDefault(c => (layerMask & 1 << c.gameObject.layer) != 0);
 
+        // Gravity, velocity and forces move the bodies; then OnCollisionEnter2D goes to both objects
+        // when a body begins to touch another collider.
         internal static void Step()
         {
             List<Collider2D> colliders = Colliders();
@@ -109,10 +107,8 @@ namespace UnityEngine
             contacts = touching;
         }
 
-        /// <summary>
-        /// Moves the box by step along one axis; against the nearest collider that it moves into it
-        /// stops, touching it, and its speed on that axis is zeroed.
-        /// </summary>
+        // Moves the box by step along one axis; it stops against the nearest collider that it moves
+        // into, and its speed on that axis is zeroed.
         static Vector2 Move(Collider2D box, List<Collider2D> colliders, Vector2 at, Vector2 step, ref float speed)
         {
             Vector2 swept = new Vector2(box.size.x + Math.Abs(step.x), box.size.y + Math.Abs(step.y));
