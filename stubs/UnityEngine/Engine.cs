@@ -1,6 +1,6 @@
-// Stand-in for the Unity engine: the scene, the frame loop, input, preferences and what draws. The
-// host builds each scene's objects and calls Engine.Frame. Written from the game's calls; it is not
-// the engine.
+// Stand-in for the Unity engine: the scene, the frame loop, input, preferences, and cameras,
+// animators and sprites that draw nothing. The host builds each scene's objects and calls
+// Engine.Frame. Written from the game's calls; it is not the engine.
 using System;
 using System.Collections.Generic;
 using System.Linq;
