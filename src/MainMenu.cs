@@ -38,6 +38,11 @@ public class MainMenu : MonoBehaviour
 
     private void SetupWorldButton()
     {
+        // With no world files yet there is nothing to show until NewWorld makes one.
+        if (files.Length == 0)
+        {
+            return;
+        }
         // Splitting on '.' assumes the only dot is before the extension.
         string[] shortenFullPath = files[selectedWorld].Split('.');
         string format = shortenFullPath[shortenFullPath.Length - 1];
@@ -87,6 +92,10 @@ public class MainMenu : MonoBehaviour
 
     public void PrevWorld()
     {
+        if (files.Length == 0)
+        {
+            return;
+        }
         // Wraps to the last file before the first; a .meta file is stepped over backwards, since
         // SetupWorldButton would step forward again.
         if (selectedWorld - 1 >= 0)
@@ -122,9 +131,13 @@ public class MainMenu : MonoBehaviour
 
         System.Random random = new System.Random();
 
-        // Counting every file, .meta files included, gives the new name; it may match an existing
-        // world name.
+        // Counting every file, .meta files included, gives the new name; a number already taken,
+        // as after a world was deleted, moves on to the next free one.
         int length = Directory.GetFiles("Assets/Resources").Length;
+        while (File.Exists("Assets/Resources/world_" + length.ToString() + ".json"))
+        {
+            length += 1;
+        }
         string path = "Assets/Resources/world_" + length.ToString() + ".json";
         World world = new World();
 

@@ -19,6 +19,7 @@ public class PlayerContoller : MonoBehaviour
     private WorldGen worldGen;
     private float moveInput;
     private bool isGrounded;
+    private bool jumpPressed;
     [SerializeField]
     private Transform feetPos;
     [SerializeField]
@@ -82,9 +83,8 @@ public class PlayerContoller : MonoBehaviour
                 Vector2 position = new Vector2(round_x, round_y);
 
 
-                // Reads .item on the selected slot, so that slot must hold an item when
-                // right-clicking.
-                if (hotBar.slots[hotBar.selectedSlot].item.type == ItemType.Block)
+                // An empty selected slot places nothing.
+                if (hotBar.slots[hotBar.selectedSlot].item != null && hotBar.slots[hotBar.selectedSlot].item.type == ItemType.Block)
                 {
                     Item item = hotBar.slots[hotBar.selectedSlot].item;
                     int id = item.itemId;
@@ -108,6 +108,12 @@ public class PlayerContoller : MonoBehaviour
             }
         }
         #endregion
+
+        // A press is kept for the next physics step, since a frame may run no FixedUpdate.
+        if (Input.GetKeyDown(KeyCode.Space))
+        {
+            jumpPressed = true;
+        }
 
         // Grounded only when something on the ground layer is within checkRadius of feetPos.
         isGrounded = Physics2D.OverlapCircle(feetPos.position, checkRadius, ground) ? true : false;
@@ -142,13 +148,13 @@ public class PlayerContoller : MonoBehaviour
 
 
 
-        // GetKeyDown read in FixedUpdate can miss presses made in frames where no physics step
-        // runs.
-        if (Input.GetKeyDown(KeyCode.Space) & isGrounded) 
+        // The press that Update kept lasts until this physics step.
+        if (jumpPressed & isGrounded) 
         {
             // Setting velocity instead of adding force makes every jump the same height.
             rb.velocity = Vector3.up * jumpForce;
         }
+        jumpPressed = false;
     }
 
     

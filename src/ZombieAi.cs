@@ -82,9 +82,9 @@ public class ZombieAi : MonoBehaviour
     {
         if (collision.gameObject.tag == "Player")
         {
-            // Pushes toward a point 5 units left of the player at the zombie's own height,
-            // whatever side it came from.
-            transform.position = Vector3.MoveTowards(transform.position, new Vector2(playerPosX - 5, selfPosY), speed * Time.deltaTime);
+            // Pushes away from the player, toward a point 5 units past it on the zombie's side
+            // (left when level) at the zombie's own height.
+            transform.position = Vector3.MoveTowards(transform.position, new Vector2(selfPosX > playerPosX ? playerPosX + 5 : playerPosX - 5, selfPosY), speed * Time.deltaTime);
         } else
         {
             // Any non-player contact, such as a block in the way, triggers a jump, but only when

@@ -50,6 +50,7 @@ public class BlockTests : HostTest
     public void APickedBlockIsPlacedOnAnEmptyCellOnlyAndSavedWithTheWorld()
     {
         StartGame(12);
+        Assert.DoesNotContain("Exception", Printed(() => Host.Run("place -0.55 0.01")));
         Host.Run("walk -1 4");
 
         Assert.EndsWith("blocks 25", Host.Run("place -0.55 0.01"));

@@ -53,6 +53,17 @@ public abstract class HostTest : IDisposable
         OnGrid(GameObject.FindGameObjectsWithTag("Block")
             .Select(b => $"{b.transform.position.x};{b.transform.position.y};{b.GetComponent<BlockController>().blockType}").ToArray());
 
+    /// <summary>What the engine's console printed while running.</summary>
+    protected static string Printed(Action run)
+    {
+        TextWriter console = Console.Error;
+        var printed = new StringWriter();
+        Console.SetError(printed);
+        run();
+        Console.SetError(console);
+        return printed.ToString();
+    }
+
     /// <summary>Opens a world of the given width from the menu, and runs the game scene's first frame.</summary>
     protected static string StartGame(int width)
     {

@@ -46,6 +46,18 @@ public class MenuTests : HostTest
             Assert.Contains(block[2], types);
         }
         Assert.Contains("menu: world world_1, popup hidden", new[] { Host.Run("NextWorld"), Host.Run("NextWorld") });
+
+        File.Delete("Assets/Resources/world_0.json");
+        Host.Run("NewWorld");
+        Assert.True(File.Exists("Assets/Resources/world_2.json"));
+    }
+
+    [Fact]
+    public void MenuStartsOnAnEmptyFolderAndShowsItsFirstNewWorld()
+    {
+        Assert.DoesNotContain("Exception", Printed(() => Host.Start()));
+        Assert.Equal("menu: world , popup hidden", Host.Run("PrevWorld"));
+        Assert.Equal("menu: world world_0, popup hidden", Host.Run("NewWorld"));
     }
 
     [Fact]

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -21,7 +20,9 @@ public class PlayTests : HostTest
     {
         StartGame(12);
         Rigidbody2D body = Host.player.GetComponent<Rigidbody2D>();
-        Host.Run("jump");
+        // Pressed in a frame that runs no physics step.
+        Input.PressKey(KeyCode.Space);
+        Engine.Frame(0);
         Host.Run("wait 5");
         Assert.True(Host.player.transform.position.y > 0.2f);
         float rising = body.velocity.y;
@@ -101,11 +102,6 @@ public class PlayTests : HostTest
     public void TKeyPrints()
     {
         StartGame(12);
-        TextWriter console = Console.Error;
-        var printed = new StringWriter();
-        Console.SetError(printed);
-        Host.Run("key T");
-        Console.SetError(console);
-        Assert.Contains("T pressed", printed.ToString());
+        Assert.Contains("T pressed", Printed(() => Host.Run("key T")));
     }
 }

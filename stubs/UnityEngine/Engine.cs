@@ -27,8 +27,9 @@ namespace UnityEngine
             buildScene(buildIndex);
         }
 
-        // Objects made during a frame take part from the next one.
-        public static void Frame()
+        // Objects made during a frame take part from the next one. A frame runs the physics steps
+        // that the host asks for: none when it is shorter than a step.
+        public static void Frame(int physicsSteps = 1)
         {
             List<MonoBehaviour> behaviours = scene.Where(obj => obj.activeSelf)
                 .SelectMany(obj => obj.components.OfType<MonoBehaviour>()).ToList();
@@ -36,8 +37,11 @@ namespace UnityEngine
             {
                 Call(behaviour, "Start");
             }
-            behaviours.ForEach(behaviour => Call(behaviour, "FixedUpdate"));
-            Physics2D.Step();
+            for (int i = 0; i < physicsSteps; i++)
+            {
+                behaviours.ForEach(behaviour => Call(behaviour, "FixedUpdate"));
+                Physics2D.Step();
+            }
             if (Input.GetMouseButtonDown(0))
             {
                 Collider2D clicked = Physics2D.OverlapCircleAll(Input.mousePosition, 0).FirstOrDefault();
