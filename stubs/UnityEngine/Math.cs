@@ -69,7 +69,7 @@ namespace UnityEngine
 
     public static class Time
     {
-        // One fixed step runs each frame.
+        // A physics step, and a frame that runs one.
         public static float deltaTime => 0.02f;
     }
 }
