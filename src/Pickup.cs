@@ -28,7 +28,7 @@ public class Pickup : MonoBehaviour
                 {
                     hotBar.slots[i].isFull = true;
                     // The visual copy is parented to the slot so it shows in the HUD.
-                    GameObject itemPick = Instantiate(item, hotBar.slots[i].transform);
+                    Instantiate(item, hotBar.slots[i].transform);
                     hotBar.slots[i].item = itemInInventory;
                     
                     // Destroy takes effect at the end of the frame, so break is still needed to

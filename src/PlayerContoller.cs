@@ -90,7 +90,7 @@ public class PlayerContoller : MonoBehaviour
                     int id = item.itemId;
                     // itemId is used directly as an index into blockIds, so it must be below its
                     // length.
-                    GameObject block = Instantiate(worldGen.blockIds[id], position, Quaternion.identity);
+                    Instantiate(worldGen.blockIds[id], position, Quaternion.identity);
 
                 }
                 
@@ -116,7 +116,7 @@ public class PlayerContoller : MonoBehaviour
         }
 
         // Grounded only when something on the ground layer is within checkRadius of feetPos.
-        isGrounded = Physics2D.OverlapCircle(feetPos.position, checkRadius, ground) ? true : false;
+        isGrounded = Physics2D.OverlapCircle(feetPos.position, checkRadius, ground);
     }
 
     private void FixedUpdate()

@@ -36,26 +36,10 @@ public class WorldGen : MonoBehaviour
 
             string posY = element.ToString().Split(';')[1];
             print(posX);
-            float x;
-            float y;
             // float.Parse uses the current culture's decimal mark, the one NewWorld and Save write
             // with, so a file loads in the culture that it was written in.
-            if(posX.IndexOf(',') != -1)
-            {
-                x = float.Parse(posX);
-            }
-            else
-            {
-                x = float.Parse(posX);
-            }
-            if (posY.IndexOf(',') != -1)
-            {
-                y = float.Parse(posY);
-            }
-            else
-            {
-                y = float.Parse(posY);
-            }
+            float x = float.Parse(posX);
+            float y = float.Parse(posY);
 
            
 
@@ -66,7 +50,7 @@ public class WorldGen : MonoBehaviour
             // BlockType.
             ushort id = (ushort)(BlockType)System.Enum.Parse(typeof(BlockType), block);
             
-            GameObject _block = Instantiate(blockIds[id], new Vector2(x, y), Quaternion.identity);
+            Instantiate(blockIds[id], new Vector2(x, y), Quaternion.identity);
             print(id);
         }
     }
