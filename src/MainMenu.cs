@@ -126,22 +126,22 @@ public class MainMenu : MonoBehaviour
     /// </summary>
     public void NewWorld()
     {
-        int maxHeight = 100;
+        int maxWidth = 100;
         int stoneCoridor = 85;
 
         System.Random random = new System.Random();
 
         // Counting every file, .meta files included, gives the new name; a number already taken,
         // as after a world was deleted, moves on to the next free one.
-        int length = Directory.GetFiles("Assets/Resources").Length;
-        while (File.Exists("Assets/Resources/world_" + length.ToString() + ".json"))
+        int worldNumber = Directory.GetFiles("Assets/Resources").Length;
+        while (File.Exists("Assets/Resources/world_" + worldNumber.ToString() + ".json"))
         {
-            length += 1;
+            worldNumber += 1;
         }
-        string path = "Assets/Resources/world_" + length.ToString() + ".json";
+        string path = "Assets/Resources/world_" + worldNumber.ToString() + ".json";
         World world = new World();
 
-        for (int x = 1; x <= maxHeight; x += 1)
+        for (int x = 1; x <= maxWidth; x += 1)
         {
             for (int y = 1; y <= stoneCoridor; y += 1)
             {
